@@ -358,10 +358,10 @@ namespace RenraRex
         /// Same letter test as Array_Normalize, applied to Sent_org, which is trimmed in the
         /// caller's own records. The trimmed sentence fills both text slots of the new record.
         /// </summary>
-        public List<GALDAVIK_struct.GALDAVIK_struct.Trans_Doc> Array_NormalizeDB(List<GALDAVIK_struct.GALDAVIK_struct.Trans_Doc> T, bool IfEmptyDel)
+        public List<BTT_struct.BTT_struct.Trans_Doc> Array_NormalizeDB(List<BTT_struct.BTT_struct.Trans_Doc> T, bool IfEmptyDel)
         {
-            List<GALDAVIK_struct.GALDAVIK_struct.Trans_Doc> res = new List<GALDAVIK_struct.GALDAVIK_struct.Trans_Doc>();
-            GALDAVIK_struct.GALDAVIK_struct.Trans_Doc Y = new GALDAVIK_struct.GALDAVIK_struct.Trans_Doc();
+            List<BTT_struct.BTT_struct.Trans_Doc> res = new List<BTT_struct.BTT_struct.Trans_Doc>();
+            BTT_struct.BTT_struct.Trans_Doc Y = new BTT_struct.BTT_struct.Trans_Doc();
             int i = 0;
             List<string> t1 = new List<string>();
             List<string> t3 = new List<string>();
@@ -399,9 +399,9 @@ namespace RenraRex
         
 
         
-        public List<GALDAVIK_struct.GALDAVIK_struct.Trans_Para> Array_NormalizeParagrapgh(List<GALDAVIK_struct.GALDAVIK_struct.Trans_Para> DBPara)
+        public List<BTT_struct.BTT_struct.Trans_Para> Array_NormalizeParagrapgh(List<BTT_struct.BTT_struct.Trans_Para> DBPara)
         {
-            GALDAVIK_struct.GALDAVIK_struct.Trans_Para P = new GALDAVIK_struct.GALDAVIK_struct.Trans_Para();
+            BTT_struct.BTT_struct.Trans_Para P = new BTT_struct.BTT_struct.Trans_Para();
             int i = 0;
 
             for (i = 0; i < DBPara.Count; i++)
@@ -418,10 +418,10 @@ namespace RenraRex
         }
 
 
-        public List<GALDAVIK_struct.GALDAVIK_struct.Trans_Para> Array_NormalizeParagrapghtxt(List<string> T)
+        public List<BTT_struct.BTT_struct.Trans_Para> Array_NormalizeParagrapghtxt(List<string> T)
         {
-            List<GALDAVIK_struct.GALDAVIK_struct.Trans_Para> DBPara = new List<GALDAVIK_struct.GALDAVIK_struct.Trans_Para>();
-            GALDAVIK_struct.GALDAVIK_struct.Trans_Para P = new GALDAVIK_struct.GALDAVIK_struct.Trans_Para();
+            List<BTT_struct.BTT_struct.Trans_Para> DBPara = new List<BTT_struct.BTT_struct.Trans_Para>();
+            BTT_struct.BTT_struct.Trans_Para P = new BTT_struct.BTT_struct.Trans_Para();
             int i = 0;
             //create para DB
             for (i = 0; i < T.Count; i++)

@@ -16,7 +16,7 @@ namespace BTT_struct
 
 
  
-    public class BTT_struct
+    public partial class BTT_struct
     {
 
 

@@ -8,7 +8,7 @@ using System.IO;
 
 namespace BTT_struct
 {
-    public class BTT_struct
+    public partial class BTT_struct
     {
         /// <summary>
         /// Returns the index of the first entry equal to txt once '.', ',', ':' and ';' are trimmed

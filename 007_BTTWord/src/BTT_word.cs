@@ -10,6 +10,8 @@ using RenraRex;
 using Trans_Para = BTT_struct.BTT_struct.Trans_Para;
 using Trans_Doc = BTT_struct.BTT_struct.Trans_Doc;
 using DB_Doc = BTT_struct.BTT_struct.DB_Doc;
+using Word = Microsoft.Office.Interop.Word;
+using Office = Microsoft.Office.Core;
 
 namespace BTT_Word
 {
