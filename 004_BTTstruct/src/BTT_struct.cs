@@ -643,7 +643,7 @@ namespace BTT_struct
             /// </summary>
             public List<DB_DICSENT> Update(int type1, int KeyFirst1, int NewKey, int Last1, string Value1, string Ext_Values1, List<DB_DICSENT> DB, bool OverWriteAllTelseF)
             {
-                int index = FindIndex(type, KeyFirst1, DB);
+                int index = FindIndex(type1, KeyFirst1, DB);
                 // A one-element list gets updated even when the key falls outside its range.
                 if ((index == -1) && (DB.Count == 1)) { index = 0; }
                 if ((index >= 0) && (index < DB.Count))

@@ -337,7 +337,7 @@ public class BTT_word
     }
     public int Doc_CharSpaces(Word.Document Docs)
     {
-        Word.WdStatistic stat = Word.WdStatistic.wdStatisticCharacters;
+        Word.WdStatistic stat = Word.WdStatistic.wdStatisticCharactersWithSpaces;
         int totalCount = 0;
         try { totalCount = Docs.ComputeStatistics(stat, ref Unknown); }
         catch { }
@@ -353,7 +353,7 @@ public class BTT_word
     }
     public int Doc_CharNoSpaces(Word.Document Docs)
     {
-        Word.WdStatistic stat = Word.WdStatistic.wdStatisticCharactersWithSpaces;
+        Word.WdStatistic stat = Word.WdStatistic.wdStatisticCharacters;
         int totalCount = 0;
         try { totalCount = Docs.ComputeStatistics(stat, ref Unknown); }
         catch { }
