@@ -346,6 +346,8 @@ namespace BTT.Tests
             Assert.Equal(0.12m, L[0].LPDec_value);
             Assert.Equal("e", L[0].LPExt_Values);
             Assert.Equal(2, L[0].Contype);
+            List<DB_LP> empty = X.Add(3, "N", "", 0, -1, -1, new List<DB_LP>());
+            Assert.Equal("", X.DeSerializeLPDB(X.SerializeLPDB(empty, sep), sep)[0].LPExt_Values);
         }
 
         [Fact]
