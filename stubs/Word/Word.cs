@@ -60,7 +60,7 @@ namespace Microsoft.Office.Interop.Word
 
     public class Documents
     {
-        public List<Document> Open_Docs = new List<Document>();
+        internal List<Document> Open_Docs = new List<Document>();
         private _Application App;
 
         public Documents(_Application App1) { App = App1; }
@@ -84,7 +84,7 @@ namespace Microsoft.Office.Interop.Word
     {
         public _Application Application;
         public Window ActiveWindow;
-        public bool ReadOnly;
+        internal bool ReadOnly;
         public bool Saved;
         public bool AutoHyphenation;
         public bool LanguageDetected;
@@ -96,7 +96,7 @@ namespace Microsoft.Office.Interop.Word
         public bool SpellingChecked;
         public bool TrackRevisions;
         public bool UpdateStylesOnOpen;
-        public string Text = "";
+        internal string Text = "";
         private string FileName;
 
         public Document(_Application App, string FileName1, bool ReadOnly1)
@@ -164,7 +164,7 @@ namespace Microsoft.Office.Interop.Word
         public int End;
         public TextRetrievalMode TextRetrievalMode = new TextRetrievalMode();
         public Find Find;
-        protected Document Doc;
+        internal Document Doc;
 
         public Range(Document Doc1, int Start1, int End1)
         {
@@ -193,11 +193,6 @@ namespace Microsoft.Office.Interop.Word
         public Paragraphs Paragraphs
         {
             get { return new Paragraphs(Doc, Start, Math.Max(Start, End - 1)); }
-        }
-
-        internal Document Document
-        {
-            get { return Doc; }
         }
 
         public void Select()
@@ -279,7 +274,7 @@ namespace Microsoft.Office.Interop.Word
             if (MatchWholeWord is bool && (bool)MatchWholeWord) { pattern = @"(?<!\w)" + pattern + @"(?!\w)"; }
             RegexOptions options = (MatchCase is bool && (bool)MatchCase) ? RegexOptions.None : RegexOptions.IgnoreCase;
             Range area = Owner;
-            if (Owner.Start == Owner.End) { area = Owner.Document.Content; }
+            if (Owner.Start == Owner.End) { area = Owner.Doc.Content; }
             string txt = area.Text;
             bool found = Regex.IsMatch(txt, pattern, options);
             if (found && ReplaceWith != Type.Missing && Replace != Type.Missing)
