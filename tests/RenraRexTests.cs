@@ -89,7 +89,7 @@ namespace BTT.Tests
             List<Trans_Para> P = new List<Trans_Para> { new Trans_Para(0, "Hyperlink", "x"), new Trans_Para(1, "", "abc\r") };
             R.Array_NormalizeParagrapgh(P);
             Assert.Equal("Hyperlink", P[0].Para_Txt);
-            Assert.Equal("abc\r", P[1].Para_Txt);
+            Assert.Equal("abc", P[1].Para_Txt);
 
             List<Trans_Para> L = R.Array_NormalizeParagrapghtxt(new List<string> { "a", "b" });
             Assert.Equal(new[] { 0, 1 }, L.ConvertAll(p => p.Para_Nr));
@@ -133,6 +133,15 @@ namespace BTT.Tests
             string field = "Word" + (char)19 + "xe \"entry\"" + (char)21 + " rest";
             Assert.Equal(field, R.ExcludeControlText(field, 1, false));
             Assert.Equal("xe \"entry\"", R.ExcludeControlText(field, 0, true));
+        }
+
+        [Fact]
+        public void R6_ExcludeControlText_finds_the_field_after_other_xe_and_quotes_and_at_the_end()
+        {
+            string field = (char)19 + "xe \"entry\"" + (char)21;
+            Assert.Equal("Word", R.ExcludeControlText("Word" + field, 0, false));
+            Assert.Equal("The boxes rest", R.ExcludeControlText("The boxes" + field + " rest", 0, false));
+            Assert.Equal("Say \"hi\" rest", R.ExcludeControlText("Say \"hi\"" + field + " rest", 0, false));
         }
     }
 }

@@ -407,10 +407,10 @@ namespace RenraRex
             for (i = 0; i < DBPara.Count; i++)
             {
                 // Records whose Para_Txt is "Hyperlink" keep their text. For all others Para_Txt
-                // is rebuilt from Para_org. This is a literal string replace, not a regex.
+                // is rebuilt from Para_org without its carriage returns.
                 if (DBPara[i].Para_Txt != "Hyperlink")
                 {
-                    DBPara[i].Para_Txt =  DBPara[i].Para_org.Replace(@"(\r)","");
+                    DBPara[i].Para_Txt =  DBPara[i].Para_org.Replace("\r","");
                 }
                
             }
@@ -455,8 +455,8 @@ namespace RenraRex
 
         /// <summary>
         /// Removes index-entry fields that start at an "xe" mark. The character just before "xe"
-        /// must have code 19, and the character after the second double quote in the whole text
-        /// must have code 21. Otherwise the text is returned unchanged. Only type 0 does anything;
+        /// must have code 19, and the character after the field's second double quote must have
+        /// code 21. Otherwise the text is returned unchanged. Only type 0 does anything;
         /// any other type returns the input as it is.
         /// </summary>
         public string ExcludeControlText(string text, int type, bool OnlyHiddentxt)
@@ -475,7 +475,7 @@ namespace RenraRex
 
                     if (Regex.IsMatch(text, @"xe"))
                     {
-                        currentIndex = text_MatchtxtRetPos(text, "xe", 0); //store pos so we could cut remove ControlSign
+                        currentIndex = text_MatchtxtRetPos(text, "(?<=\\x13)xe", 0); //store pos so we could cut remove ControlSign
                         if (currentIndex >= 1)
                         {
                             InTxtpos = Convert.ToChar(text.Substring(currentIndex - 1, 1));
@@ -483,11 +483,10 @@ namespace RenraRex
                             {
                                 currentIndex = currentIndex - 1;
 
-                                // The quote index is counted from the start of the whole text, not
-                                // from the field, so the second quote in the text has to close
-                                // this field.
-                                IDuStart = text_MatchtxtRetPos(text, "\"", 1); //so we store pos in this length will Control Sign End to be removed
-                                if (IDuStart + 2 < text.Length)
+                                // The quote index is counted from the field's start; with no second
+                                // quote it falls on the code-19 character, which fails the check.
+                                IDuStart = currentIndex + text_MatchtxtRetPos(text.Substring(currentIndex), "\"", 1); //so we store pos in this length will Control Sign End to be removed
+                                if (IDuStart + 2 <= text.Length)
                                 {
                                     InTxtpos = Convert.ToChar(text.Substring(IDuStart + 1, 1));
                                     if (InTxtpos == 21)
