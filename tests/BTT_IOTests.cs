@@ -32,6 +32,18 @@ namespace BTT.Tests
         }
 
         [Fact]
+        public void I1_failed_serializing_is_reported_and_a_bad_file_is_closed()
+        {
+            string dir = Temp.NewDir();
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => IO.Ser_To_File(IO, dir + "io"));
+            Assert.False(File.Exists(dir + "io"));
+
+            File.WriteAllText(dir + "bad", "not serialized");
+            Assert.ThrowsAny<Exception>(() => IO.DeSer_Str_FromFile(dir + "bad"));
+            File.Open(dir + "bad", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+        }
+
+        [Fact]
         public void I1_I2_missing_file_and_empty_string_give_empty_collections()
         {
             string none = Temp.NewDir() + "none";
@@ -101,6 +113,9 @@ namespace BTT.Tests
             Assert.Equal(0, IO.FILE_CopyMove(dir + "a.txt", dir + "c.txt", false, true));
             Assert.False(File.Exists(dir + "a.txt"));
             Assert.True(File.Exists(dir + "c.txt"));
+            // a destination that cannot be deleted: the move neither copies nor deletes the source
+            Assert.Equal(3, IO.FILE_CopyMove(dir + "c.txt", "/proc/version", true, true));
+            Assert.True(File.Exists(dir + "c.txt"));
             Assert.Equal(1, IO.Dir_Move(dir + "none", dir + "x", false));
             Assert.False(IO.File_Del(dir + "none.txt"));
             Assert.False(IO.Dir_Del(dir + "none"));
@@ -118,7 +133,7 @@ namespace BTT.Tests
         public void I4_read_and_write_text_files()
         {
             string file = Temp.NewDir() + "t.txt";
-            IO.WriteToFile(file, false, new List<string> { "a b", "c\td" });
+            Assert.True(IO.WriteToFile(file, false, new List<string> { "a b", "c\td" }));
             IO.WriteToFile(file, true, new List<string> { "e f g" });
             Assert.Equal(new[] { "a b", "c\td", "e f g" }, IO.ReadFromFile(file, 0, 0, 0, ""));
             Assert.Equal(3, IO.GetFilNrLines(file));
@@ -127,7 +142,7 @@ namespace BTT.Tests
             Assert.Equal(new[] { "z" }, File.ReadAllLines(file));
 
             string rows = Temp.NewDir() + "rows.txt";
-            IO.WriteToFile(rows, false, new List<BTT_IO.BTT_IO.MainFileDB> { new BTT_IO.BTT_IO.MainFileDB(1, 2, 3, "n") });
+            Assert.True(IO.WriteToFile(rows, false, new List<BTT_IO.BTT_IO.MainFileDB> { new BTT_IO.BTT_IO.MainFileDB(1, 2, 3, "n") }));
             Assert.Equal(new[] { "1;2;3;n" }, File.ReadAllLines(rows));
         }
 
@@ -150,7 +165,7 @@ namespace BTT.Tests
         public void I5_ImportCSV_merges_rows_of_one_key()
         {
             string file = Temp.NewDir() + "w.csv";
-            File.WriteAllLines(file, new[] { "Hund;dog", "hund;hound", "Katze;cat", "Maus;mouse" });
+            File.WriteAllLines(file, new[] { "Hund;dog", "hund;hound", "Katze;;cat", "Maus;mouse" });
 
             List<DB_Dic> D = IO.ImportCSV(file, 0, 2, ";", "#btt#", true);
 
@@ -159,6 +174,7 @@ namespace BTT.Tests
             DB_Dic hund = D.Find(P => P.Hash == "hund".GetHashCode());
             Assert.Equal("hund#btt#dog#btt#hound", hund.T_target);
             Assert.True(hund.Export);
+            Assert.Equal("katze#btt#cat", D.Find(P => P.Hash == "katze".GetHashCode()).T_target);
             Assert.Empty(IO.ImportCSV(file + "none", 0, 2, ";", "#btt#", true));
         }
     }

@@ -31,7 +31,11 @@ namespace BTT_IO
 					bf.Serialize(fs, SL);
 				}
 				catch
-				{ }
+				{
+					fs.Close();
+					System.IO.File.Delete(FILE_NAME);
+					throw;
+				}
 				finally
 				{
 					fs.Close();
@@ -46,8 +50,8 @@ namespace BTT_IO
 			if (fs != null)
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				SL = (System.Collections.SortedList)bf.Deserialize(fs);
-				fs.Close();
+				try { SL = (System.Collections.SortedList)bf.Deserialize(fs); }
+				finally { fs.Close(); }
 			}
 			return SL;
 		}
@@ -59,8 +63,8 @@ namespace BTT_IO
 			if (fs != null)
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				SL = (string)bf.Deserialize(fs);
-				fs.Close();
+				try { SL = (string)bf.Deserialize(fs); }
+				finally { fs.Close(); }
 			}
 			return SL;
 		}
@@ -72,8 +76,8 @@ namespace BTT_IO
 			if (fs != null)
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				SL = (Hashtable)bf.Deserialize(fs);
-				fs.Close();
+				try { SL = (Hashtable)bf.Deserialize(fs); }
+				finally { fs.Close(); }
 			}
 			return SL;
 		}
@@ -85,8 +89,8 @@ namespace BTT_IO
 			if (fs != null)
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				SL = (List<BTT_struct.BTT_struct.DB>)bf.Deserialize(fs);
-				fs.Close();
+				try { SL = (List<BTT_struct.BTT_struct.DB>)bf.Deserialize(fs); }
+				finally { fs.Close(); }
 			}
 			return SL;
 		}
@@ -98,8 +102,8 @@ namespace BTT_IO
 			if (fs != null)
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				SL = (List<string>)bf.Deserialize(fs);
-				fs.Close();
+				try { SL = (List<string>)bf.Deserialize(fs); }
+				finally { fs.Close(); }
 			}
 			return SL;
 		}
@@ -400,7 +404,7 @@ namespace BTT_IO
 			{
 				why = 1;
 			}
-			if (existsF)
+			if (existsF && doit)
 			{
 				if (Move)
 				{
@@ -598,7 +602,7 @@ namespace BTT_IO
 			bool why=true;
 			if (!append)
 			{
-					why=File_Del(FILE_NAME);
+					why=File_Del(FILE_NAME) || !File_Exists(FILE_NAME);
 			}
 			try
 			{
@@ -655,7 +659,7 @@ namespace BTT_IO
 									if (T_ind != -1)
 									{
 										T1[T_ind].T_target = ar.txt_Comb2to1(T1[T_ind].T_target, ar.Array_CombText(Tr, MainSep, 0), MainSep, 0);
-										T1[T_ind].T_target = Regex.Replace(T1[T_ind].T_target, MainSep + MainSep, "");
+										T1[T_ind].T_target = Regex.Replace(T1[T_ind].T_target, MainSep + MainSep, MainSep);
 									}
 									else
 									{
@@ -663,7 +667,7 @@ namespace BTT_IO
 										X.Hash = Tr[0].GetHashCode();
 										X.Export = exp;
 										X.T_target = ar.Array_CombText(Tr, MainSep, 0);
-										X.T_target = Regex.Replace(X.T_target, MainSep + MainSep, "");
+										X.T_target = Regex.Replace(X.T_target, MainSep + MainSep, MainSep);
 										T1.Add(X);
 									}
 								}
@@ -818,7 +822,7 @@ namespace BTT_IO
 			List<string> D_txt = new List<string>();
 			char[] Delimi = { ' ', '\t' };
 			int locx = 0;
-			string[] fields = txt.Split(Delimi);
+			string[] fields = txt.Split(Delimi, StringSplitOptions.RemoveEmptyEntries);
 			foreach (string w in fields)
 			{
 				locx++;
@@ -854,10 +858,10 @@ namespace BTT_IO
 					text1.Add(text.Substring(lastmatch, lenis).Trim());
 				}
 				catch { }
+				lastmatch = match + m.Length;
 				m = m.NextMatch();
-				lastmatch = match + sep.Length;
 			}
-			match += sep.Length;
+			match = lastmatch;
 			lenis = text.Length - match;
 
 			if (text1.Count > 0)
@@ -907,7 +911,7 @@ namespace BTT_IO
 			bool why = true;
 			if (!append)
 			{
-				why = File_Del(FILE_NAME);
+				why = File_Del(FILE_NAME) || !File_Exists(FILE_NAME);
 			}
 			try
 			{
