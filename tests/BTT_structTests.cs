@@ -102,6 +102,22 @@ namespace BTT.Tests
         }
 
         [Fact]
+        public void S1_child_deletes_leave_a_same_keyed_record_of_another_parent()
+        {
+            DB X = new DB();
+            Func<List<DB>> Two = () => new List<DB> { new DB(2, 20, 0, 1, 11, null), new DB(1, 10, 0, -1, -1, null), new DB(2, 20, 0, 1, 10, null) };
+            List<DB> A = Two();
+            X.DeleteChildType(2, 1, 10, A);
+            Assert.Equal(new[] { 11, -1 }, A.ConvertAll(P => P.ConToKey));
+            A = Two();
+            X.DelParentAndALLChildren(1, 10, A, false);
+            Assert.Equal(new[] { 11, -1 }, A.ConvertAll(P => P.ConToKey));
+            A = Two();
+            X.DelParentAndChild(1, 2, 10, A);
+            Assert.Equal(new[] { 11 }, A.ConvertAll(P => P.ConToKey));
+        }
+
+        [Fact]
         public void S1_FindFirstLastPos_falls_back_to_the_next_range_then_the_last_record()
         {
             DB X = new DB();
@@ -182,6 +198,9 @@ namespace BTT.Tests
             Assert.True(M.MainSaveDB(file, "new", "LP1="));
             Assert.Equal(new[] { "LP1=new", "LP2=two" }, File.ReadAllLines(file));
             Assert.Equal("new", M.MainLoadDB(file, "LP1="));
+            Assert.True(M.MainSaveDB(file, "", "LP1="));
+            Assert.True(M.MainSaveDB(file, "again", "LP1="));
+            Assert.Equal("again", M.MainLoadDB(file, "LP1="));
             List<DBMain> ML = M.Add("x", "1", new List<DBMain>());
             Assert.Equal("2", M.update("x", "2", ML)[M.FindIndex("x", ML)].value);
         }

@@ -422,12 +422,12 @@ namespace BTT_struct
                 // it does not including find all of the children first
 
                 A = DB1.FindAll(P => P.ConType == ConType1 && P.type == type1 && P.ConToKey == ConKey);
-                // Del removes by type and Key, so it may remove a record of the same type and Key
-                // with a different parent instead of this child.
+                // Each found record itself is removed, not the first one of its type and Key,
+                // which may belong to another parent.
                 for (int i = 0; i < A.Count; i++)
                 {
 
-                    this.Del(A[i].type, A[i].Key, DB1);
+                    DB1.Remove(A[i]);
 
                 }
 
@@ -508,8 +508,9 @@ namespace BTT_struct
                 {
 
                     // The index is looked up again on each pass because every RemoveAt shifts
-                    // later records.
-                    index = this.FindIndex(A[pos].type, A[pos].Key, DB1);
+                    // later records. It is the child record itself, so a record of the same type
+                    // and Key under another parent stays.
+                    index = DB1.IndexOf(A[pos]);
 
                     if (index != -1)
                     {
@@ -552,9 +553,9 @@ namespace BTT_struct
 
                 for (int i = 0; i < AA.Count; i++)
                 {
-                    // Removal is by type and Key only, so a same-keyed record of that type under
-                    // another parent can be removed instead.
-                    Pos = this.FindIndex(typechild, AA[i].Key, DB1);
+                    // The child record itself is removed, so a same-keyed record of that type under
+                    // another parent stays.
+                    Pos = DB1.IndexOf(AA[i]);
 
                     if (Pos >= 0) { DB1.RemoveAt(Pos); }
 

@@ -482,10 +482,11 @@ namespace BTT_struct
                             string lin;
                             while ((lin = sr.ReadLine()) != null)
                             {
-                                // Lines no longer than LP, including blank ones, are not copied,
-                                // so they are gone from the rewritten file. An LP that is absent
+                                // Lines shorter than LP, including blank ones, are not copied,
+                                // so they are gone from the rewritten file. A line that is LP
+                                // alone holds an empty value and is rewritten. An LP that is absent
                                 // from the file is not appended.
-                                if (lin.Length > LP.Length)
+                                if (lin.Length >= LP.Length)
                                 {
                                     // The match is by prefix, so LP "ab" also rewrites a line
                                     // stored as "abc…".
@@ -1150,7 +1151,7 @@ namespace BTT_struct
                 {
                     if (Contype1 != -1)
                     {
-                        if (!back.Contains(tmp[i].LPName)) { back.Add(tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString()); }
+                        if (!back.Contains(tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString())) { back.Add(tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString()); }
                     }
                     else
                     {
@@ -1528,6 +1529,7 @@ namespace BTT_struct
                     Ins_F = true;
                     tmpcsv = Str.StrToArr(tmplist[i], sepDB);
 
+                    if (tmpcsv[1] == "#") { tmpcsv[1] = ""; }
                     if (tmpcsv[2] == "#") { tmpcsv[2] = ""; }
                     if (tmpcsv[3] == "#") { tmpcsv[3] = ""; }
                     if (tmpcsv[4] == "#") { tmpcsv[4] = "0"; }
