@@ -35,6 +35,7 @@ namespace BTT.Tests
             Assert.Equal("a", A.FindSubstrPos("a,b,c", 0, ","));
             Assert.Equal("c", A.FindSubstrPos("a,b,c", 2, ","));
             Assert.Equal("", A.FindSubstrPos("a,b,c", 5, ","));
+            Assert.Equal("abc", A.FindSubstrPos("abc", 0, ","));
             Assert.Equal("a;b", A.Array_CombText(new List<string> { "a", "", "b" }, ";", 1));
             Assert.Equal("a;b;c;d", A.txt_Comb2to1("a;b", "x;b;c;;d", ";", 1));
             BTT_struct.BTT_struct.DB_File one = A.SL_GetFirstLast(new SortedList { { 4, "d" } });

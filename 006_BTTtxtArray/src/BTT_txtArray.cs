@@ -120,7 +120,7 @@ namespace BTT_txtArray {
             i++;
          }
          if (i == pos && pos1 < text.Length) {
-            result = txt.Substring(pos1 + sep.Length);
+            result = txt.Substring(startIndex);
          }
          return result;
       }
