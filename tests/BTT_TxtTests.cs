@@ -61,7 +61,7 @@ namespace BTT.Tests
 
             List<Trans_Doc> S = Txt.Paraghraph_ToSentMain(P);
 
-            Assert.Equal(new[] { "Go", " Now", "Tab ", "link" }, S.ConvertAll(s => s.Sent_org));
+            Assert.Equal(new[] { "Go", "Now", "Tab ", "link" }, S.ConvertAll(s => s.Sent_org));
             Assert.Equal("http://x", S[3].Sent_LastUpd);
             Assert.Equal(new[] { 4, 4, 4, 5 }, S.ConvertAll(s => s.Para_Nr));
         }

@@ -1,6 +1,8 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
 using BTT_word = BTT_Word.BTT_word;
@@ -191,6 +193,35 @@ namespace BTT.Tests
 
             Assert.Equal(new[] { "Hallo Welt.", "Tschüss." }, Lines(file));
             Assert.Equal(new[] { "5#btt#Hallo Welt", "5#btt#Tschüss" }, BTT_word.TUpdated);
+        }
+
+        [Fact]
+        public void W4_CreateFinDoc_passes_an_index_key_without_entry()
+        {
+            string file = NewDoc("Hello world.");
+            BTT_IO.BTT_IO IO = new BTT_IO.BTT_IO();
+            SortedList Q = new SortedList { { "index", IO.SerObjToStr(new List<string> { "gone", "0" }) }, { "0", Entry(1, "Hello world", "Hello world", "Hallo Welt") } };
+            IO.Ser_To_File(Q, Path.GetDirectoryName(file) + "/Queue.btt");
+
+            Assert.True(Task.Run(() => W.CreateFinDoc(file)).Wait(10000));
+
+            Assert.Equal(new[] { "Hallo Welt." }, Lines(file));
+        }
+
+        [Fact]
+        public void W1_W4_a_document_Word_cannot_open_fails_the_import_and_keeps_its_queue()
+        {
+            string file = NewDoc("Hello world.");
+            Assert.Throws<IOException>(() => W.WordDoc_ReadIn(file + "none", false, "#btt#", ""));
+
+            W.UpdateAndRelease(4, Entry(1, "Hello world", "Hello world", "Hallo Welt"), "0");
+            W.UpdateAndRelease(3, file, "");
+            File.Move(file, file + "away");
+            W.CreateFinDoc(file);
+            File.Move(file + "away", file);
+            W.CreateFinDoc(file);
+
+            Assert.Equal(new[] { "Hallo Welt." }, Lines(file));
         }
 
         [Fact]

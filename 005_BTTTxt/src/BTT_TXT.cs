@@ -41,8 +41,7 @@ public class BTT_TXT
         
         /// <summary>
         /// Splits text at each match of r and returns the pieces; if r never matches, the whole
-        /// text comes back as one item. The next piece starts sep.Length characters after a match,
-        /// not after the match's own length, so sep should be as long as what r matches. Example,
+        /// text comes back as one item. The next piece starts after the whole match. Example,
         /// type 0 with "#btt#": "a#btt#b" gives "a" and "b".
         /// </summary>
         public List<String> SepToList( String text,String sep ,Regex r ,int type)
@@ -54,8 +53,7 @@ public class BTT_TXT
             //type 3= Trans - start stop
             if (type == 1) { text = text.ToLower().Normalize(); }
             // Types 2 to 4 append a space so a final ".", "!" or "?" still matches the "followed
-            // by whitespace" pattern. They also force sep to one character, so only one character
-            // is skipped after each match.
+            // by whitespace" pattern.
             if (type == 2) { text = text + " "; sep = "k"; }
             if (type == 3) { text = text + " "; sep = "k"; }
             if (type == 4) { text = text + " "; sep = "k"; }
@@ -85,13 +83,12 @@ public class BTT_TXT
                  
                  
                  
+                 // s must be set before the next match is read, because mr still holds this
+                 // match.
+                 s = e + mr.Length; sc++;
                  mr = mr.NextMatch();
-                 // s must be set from e before the next match is read, because e still holds this
-                 // match's start.
-                 s = e + sep.Length; sc++;
              }
-             if (type == 1) { e = e + sep.Length; }
-             else { e = e + sep.Length; }
+             e = s;
              // The tail runs from the end of the last match to the end of the text. It is only
              // added when at least one match was found; otherwise the branch below supplies the
              // whole text.
@@ -113,8 +110,6 @@ public class BTT_TXT
                  if (type == 2) { TSep.Add(text.Trim('\t', '\v')); }
                  if (type == 3) { TSep.Add("0"); }
                  if (type == 4) { TSep.Add(text); }
-                 // With type 1 and no match, the trimmed text is added twice.
-                 if (type == 1) { TSep.Add(text.Trim()); }
                  
             }
             mr = null;    

@@ -111,12 +111,11 @@ public class BTT_word
             { outlist.Add(lastIndex.ToString()); }
             if (type == 4)
             { try { outlist.Add(text.Substring(lastIndex, tablen)); } catch { } }
+            // The next piece starts after the whole match.
+            lastIndex = res + m.Length; cc = cc + 1;
             m = m.NextMatch();
-            // The next piece starts sep.Length after the match start, not after the match end. A
-            // match longer than sep leaves its extra characters at the head of the next piece.
-            lastIndex = res + sep.Length; cc = cc + 1;
         }
-        res = res + sep.Length;
+        res = lastIndex;
         tablen = text.Length - res;
         // The text after the last match is added only when there was at least one match; otherwise
         // the whole text becomes one entry below.
@@ -149,9 +148,6 @@ public class BTT_word
             { outlist.Add("0"); }
             if (type == 4)
             { outlist.Add(text); }
-            // if no data found probaly it is none whitespace befor data
-            if (type == 1)
-            { outlist.Add(text.Trim()); }
         }
         m = null;
         return outlist;
@@ -380,7 +376,7 @@ public class BTT_word
         object WordFind2 = WordFind as object;
         object ofalse = false as object;
         object otrue = true as object;
-        object owrap = 1 as object;
+        object owrap = 2 as object;
 
         range.Find.ClearFormatting();
         oWord.Selection.Find.ClearFormatting();
@@ -464,6 +460,11 @@ public class BTT_word
         Word._Application oWord = new Word.ApplicationClass();
         oWord.Visible = false;
         Word.Document oDoc = Doc_Open(oWord, FILENAME, false, true);
+        if (oDoc == null)
+        {
+            Word_Close(oWord, false);
+            throw new IOException("Word could not open " + FILENAME);
+        }
         Word.Range range = oDoc.Range(ref Unknown, ref Unknown);
         int docountwords = Doc_WordCount(oDoc);
         int docountcharspace = Doc_CharSpaces(oDoc);
@@ -752,7 +753,7 @@ public class BTT_word
         object WordFind2 = txt_org as object;
         object ofalse = false as object;
         object otrue = true as object;
-        object owrap = 1 as object;
+        object owrap = 2 as object;
         range.Find.ClearFormatting();
         doc.ActiveWindow.Selection.Find.ClearFormatting();
         try
@@ -806,6 +807,11 @@ public class BTT_word
             oWord.Visible = true;
             Word.Document oDoc
                 = Doc_Open(oWord, FILENAME2, true, true);
+            if (oDoc == null)
+            {
+                Word_Close(oWord, false);
+                throw new IOException("Word could not open " + FILENAME2);
+            }
             oDoc.Saved = true;
         }
 
@@ -915,9 +921,9 @@ public class BTT_word
     private void SaveQueueDoc(string txt)
     {
         BTT_IO.BTT_IO IO = new BTT_IO.BTT_IO();
+        Lock_Index_Para();
         string FileSer = IO.SerObjToStr(TDocQueue);
         string FILEDIR = IO.FILEDIR_Path(txt, true);
-        Lock_Index_Para();
         if (SL_DocQueue.ContainsKey("index"))
         {
             SL_DocQueue["index"] = FileSer;
@@ -998,14 +1004,14 @@ public class BTT_word
             {
                 string ttr = TDocQueue[0];
                 // TDocQueue keeps the order in which entries were added, because the SortedList
-                // sorts by key. The head is dropped only if its key exists, so an orphaned key
-                // stays at the head and stops further pops.
+                // sorts by key. The head is dropped even when its key has no entry, so an orphaned
+                // key gives "" once and no longer blocks the queue.
                 if (SL_DocQueue.ContainsKey(ttr))
                 {
                     r = SL_DocQueue[ttr].ToString();
                     SL_DocQueue.Remove(ttr);
-                    TDocQueue.RemoveAt(0);
                 }
+                TDocQueue.RemoveAt(0);
             }
             Release_Index_Para();
         }
@@ -1082,7 +1088,7 @@ public class BTT_word
                         {
                             xToMain = BTT_WORD.Doc_Update(oDoc, xTest_Get, true);
                         }
-                        catch { }
+                        catch { xToMain = ""; }
                         if (xToMain.Length > 0)
                         {
                             Lock_Index();
@@ -1150,9 +1156,9 @@ public class BTT_word
             string xToMain = "";
             int ErrCC = 0;
             int QCC = TDocQueue.Count;
-            // The loop ends only when TDocQueue is empty. An index key with no matching entry is
-            // never removed, so this loop then does not end.
-            while (TDocQueue.Count > 0)
+            // The loop ends when TDocQueue is empty; each pass pops its head. A document Word
+            // could not open keeps its queue, which is saved again below.
+            while (oDoc != null && TDocQueue.Count > 0)
             {
                 xTest_Get = UpdateAndRelease(5, "", "");
                 if (xTest_Get.Length > 0)
@@ -1161,7 +1167,7 @@ public class BTT_word
                     {
                         xToMain = Doc_Update(oDoc, xTest_Get, true);
                     }
-                    catch { }
+                    catch { xToMain = ""; }
                     if (xToMain.Length > 0)
                     {
                         Lock_Index();

@@ -262,8 +262,8 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// True when FindText occurs in the owner range; a collapsed range searches the whole
-        /// document. With ReplaceWith and Replace passed, every occurrence in that range is
-        /// replaced.
+        /// document. With ReplaceWith and Replace passed, Replace 1 (replace one) replaces the
+        /// first occurrence in that range, any other value every occurrence.
         /// </summary>
         public bool Execute(ref object FindText, ref object MatchCase, ref object MatchWholeWord, ref object MatchWildcards,
             ref object MatchSoundsLike, ref object MatchAllWordForms, ref object Forward, ref object Wrap, ref object Format,
@@ -280,7 +280,8 @@ namespace Microsoft.Office.Interop.Word
             if (found && ReplaceWith != Type.Missing && Replace != Type.Missing)
             {
                 string with = ReplaceWith.ToString();
-                area.Text = Regex.Replace(txt, pattern, delegate(Match m) { return with; }, options);
+                int count = (Replace is int && (int)Replace == 1) ? 1 : -1;
+                area.Text = new Regex(pattern, options).Replace(txt, delegate(Match m) { return with; }, count);
             }
             return found;
         }
