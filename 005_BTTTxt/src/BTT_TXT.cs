@@ -54,9 +54,9 @@ public class BTT_TXT
             if (type == 1) { text = text.ToLower().Normalize(); }
             // Types 2 to 4 append a space so a final ".", "!" or "?" still matches the "followed
             // by whitespace" pattern.
-            if (type == 2) { text = text + " "; sep = "k"; }
-            if (type == 3) { text = text + " "; sep = "k"; }
-            if (type == 4) { text = text + " "; sep = "k"; }
+            if (type == 2) { text = text + " "; }
+            if (type == 3) { text = text + " "; }
+            if (type == 4) { text = text + " "; }
             List<String> TSep = new List<string>();
             
             int s = 0; int e = 0; int l = 0;
@@ -150,8 +150,8 @@ public class BTT_TXT
             return TSentDoc ;
         } 
         /// <summary>
-        /// Splits at runs of ".", "!" or "?" followed by whitespace, or at a CR, LF or tab. Type 2
-        /// overrides the ParaCC separator with "k", so ParaCC has no effect.
+        /// Splits at runs of ".", "!" or "?" followed by whitespace, or at a CR, LF or tab.
+        /// SepToList steps over each whole match, so ParaCC has no effect.
         /// </summary>
         private  List<String > Paraghraph_ToSent(String Sent,int ParaCC,int type)
         {

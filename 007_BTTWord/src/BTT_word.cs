@@ -73,23 +73,20 @@ public class BTT_word
     // type 4= no trim
     public List<string> SepToList(string text, string sep, Regex r, int type)
     {       // for para and lines save all whitechr including {\t\r\n}
-        // only the soure text (not sep) is saved to list, sep is passed in as match.length
+        // only the soure text (not sep) is saved to list, the next piece starts after match.length
         if (type == 1) //norm text upper and lower case
             text = text.ToLower().Normalize();
         if (type == 2)
         {
             text = text + " ";
-            sep = "k";
         }
         if (type == 3)
         {
             text = text + " ";
-            sep = "k";
         }
         if (type == 4)
         {
             text = text + " ";
-            sep = "k";
         }
         List<string> outlist = new List<string>();
         // start of Source text
@@ -582,7 +579,7 @@ public class BTT_word
     {
         List<string> BTSent = new List<string>();
         // A sentence ends at a run of '.', '!' or '?' followed by whitespace, or at any CR, LF or
-        // tab. ParaCC only sets the separator length that SepToList uses.
+        // tab. SepToList steps over each whole match, so ParaCC has no effect.
         Regex r = new Regex(@"((\.|\!|\?)+\s)|(\r|\n|\t)");
         BTSent = SepToList(Sent, ParaCC.ToString(), r, type);
         return BTSent;
