@@ -15,7 +15,7 @@ namespace BTT.Tests
         BTT_IO.BTT_IO IO = new BTT_IO.BTT_IO();
 
         [Fact]
-        public void I1_objects_to_a_file_and_back()
+        public void objects_to_a_file_and_back()
         {
             string dir = Temp.NewDir();
             IO.Ser_To_File(new SortedList { { "k", "v" } }, dir + "sl");
@@ -32,7 +32,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I1_failed_serializing_is_reported_and_a_bad_file_is_closed()
+        public void failed_serializing_is_reported_and_a_bad_file_is_closed()
         {
             string dir = Temp.NewDir();
             Assert.Throws<System.Runtime.Serialization.SerializationException>(() => IO.Ser_To_File(IO, dir + "io"));
@@ -44,7 +44,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I1_I2_missing_file_and_empty_string_give_empty_collections()
+        public void missing_file_and_empty_string_give_empty_collections()
         {
             string none = Temp.NewDir() + "none";
             Assert.Empty(IO.DeSer_SL_FromFile(none));
@@ -58,7 +58,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I2_objects_to_a_Base64_string_and_back()
+        public void objects_to_a_Base64_string_and_back()
         {
             Dictionary<int, List<string>> dic = new Dictionary<int, List<string>> { { 1, new List<string> { "a" } } };
             Assert.Equal("a", IO.SerStrToDic(IO.SerObjToStr(dic))[1][0]);
@@ -74,7 +74,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I3_files_and_folders()
+        public void files_and_folders()
         {
             string dir = Temp.NewDir();
             File.WriteAllText(dir + "a.txt", "x");
@@ -103,7 +103,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I3_copy_codes_and_next_free_names()
+        public void copy_codes_and_next_free_names()
         {
             string dir = Temp.NewDir();
             File.WriteAllText(dir + "a.txt", "x");
@@ -130,7 +130,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I4_read_and_write_text_files()
+        public void read_and_write_text_files()
         {
             string file = Temp.NewDir() + "t.txt";
             Assert.True(IO.WriteToFile(file, false, new List<string> { "a b", "c\td" }));
@@ -147,7 +147,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I4_ReadFromFile_types_pick_rows_split_fields_and_count()
+        public void ReadFromFile_types_pick_rows_split_fields_and_count()
         {
             string file = Temp.NewDir() + "t.txt";
             File.WriteAllLines(file, new[] { "a b", "c\td", "e f g" });
@@ -162,7 +162,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void I5_ImportCSV_merges_rows_of_one_key()
+        public void ImportCSV_merges_rows_of_one_key()
         {
             string file = Temp.NewDir() + "w.csv";
             File.WriteAllLines(file, new[] { "Hund;dog", "hund;hound", "Katze;;cat", "Maus;mouse" });

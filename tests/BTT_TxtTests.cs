@@ -20,7 +20,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void T1_ReadInTxtDoc_imports_into_numbered_folder()
+        public void ReadInTxtDoc_imports_into_numbered_folder()
         {
             string dir = Temp.NewDir();
             string doc = dir + "doc.txt";
@@ -40,7 +40,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void T1_second_import_goes_to_the_next_folder_and_a_missing_document_gives_defaults()
+        public void second_import_goes_to_the_next_folder_and_a_missing_document_gives_defaults()
         {
             string dir = Temp.NewDir();
             File.WriteAllLines(dir + "doc.txt", new[] { "One." });
@@ -55,7 +55,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void T1_Paraghraph_ToSentMain_splits_sentences_and_keeps_hyperlinks_whole()
+        public void Paraghraph_ToSentMain_splits_sentences_and_keeps_hyperlinks_whole()
         {
             List<Trans_Para> P = new List<Trans_Para> { new Trans_Para(4, "Go! Now?\tTab", "Go! Now?\tTab"), new Trans_Para(5, "link#btt#http://x", "Hyperlink") };
 
@@ -67,7 +67,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void T2_preview_writes_the_translated_copy()
+        public void preview_writes_the_translated_copy()
         {
             string dir = Temp.NewDir();
             File.WriteAllLines(dir + "doc.txt", new[] { "Hello there. Bye.", "Hello there." });
@@ -85,7 +85,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void T3_Feedback_stores_and_reads_progress()
+        public void Feedback_stores_and_reads_progress()
         {
             Txt.Feedback(0, 100, 40);
             Assert.Equal("100#btt#40", Txt.Feedback(1, 0, 0));

@@ -44,7 +44,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W1_Word_ReadDocAndCRDir_imports_into_numbered_folder()
+        public void Word_ReadDocAndCRDir_imports_into_numbered_folder()
         {
             string file = NewDoc("Hello world. Second one.", "", "Third line here");
             string dir = Path.GetDirectoryName(file) + "/";
@@ -63,7 +63,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W1_Word_ReadDocAndCRDir_counts_characters_with_and_without_spaces()
+        public void Word_ReadDocAndCRDir_counts_characters_with_and_without_spaces()
         {
             string dir = Temp.NewDir();
             File.WriteAllLines(dir + "doc.txt", new[] { "Ab cd. Ef", "gh ij" });
@@ -75,7 +75,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W1_Doc_Open_statistics_and_Word_Close()
+        public void Doc_Open_statistics_and_Word_Close()
         {
             string file = NewDoc("Ab cd.", "ef");
             Word._Application oWord = new Word.ApplicationClass();
@@ -93,7 +93,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W2_Doc_Update_puts_the_translated_sentence_into_its_paragraph()
+        public void Doc_Update_puts_the_translated_sentence_into_its_paragraph()
         {
             string file = NewDoc("Hello world. Second one.", "Other.");
             Word.Document oDoc = W.Doc_Open(new Word.ApplicationClass(), file, false, false);
@@ -104,7 +104,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W2_Doc_Update_falls_back_to_the_source_then_the_following_paragraphs()
+        public void Doc_Update_falls_back_to_the_source_then_the_following_paragraphs()
         {
             string file = NewDoc("Hello world.", "Other para.", "Far away text.", "hello world.");
             Word.Document oDoc = W.Doc_Open(new Word.ApplicationClass(), file, false, false);
@@ -123,7 +123,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W2_Doc_Replace_and_Word_FindReplace_replace_whole_words()
+        public void Doc_Replace_and_Word_FindReplace_replace_whole_words()
         {
             string file = NewDoc("cat category cat.", "Cat.");
             Word._Application oWord = new Word.ApplicationClass();
@@ -140,7 +140,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W3_UpdateAndRelease_queues_in_order_and_overwrites_a_queued_key()
+        public void UpdateAndRelease_queues_in_order_and_overwrites_a_queued_key()
         {
             W.UpdateAndRelease(4, "a", "k2");
             W.UpdateAndRelease(4, "b", "k1");
@@ -163,7 +163,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W3_background_worker_applies_queued_updates_until_stopped()
+        public void background_worker_applies_queued_updates_until_stopped()
         {
             string file = NewDoc("Hello world.");
             W.UpdateAndRelease(2, file, "");
@@ -178,7 +178,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W4_CreateFinDoc_applies_the_saved_queue()
+        public void CreateFinDoc_applies_the_saved_queue()
         {
             string file = NewDoc("Hello world.", "Bye.");
             Assert.Equal(file, W.CreateFinDoc(file));
@@ -196,7 +196,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W4_CreateFinDoc_passes_an_index_key_without_entry()
+        public void CreateFinDoc_passes_an_index_key_without_entry()
         {
             string file = NewDoc("Hello world.");
             BTT_IO.BTT_IO IO = new BTT_IO.BTT_IO();
@@ -209,7 +209,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W1_W4_a_document_Word_cannot_open_fails_the_import_and_keeps_its_queue()
+        public void a_document_Word_cannot_open_fails_the_import_and_keeps_its_queue()
         {
             string file = NewDoc("Hello world.");
             Assert.Throws<IOException>(() => W.WordDoc_ReadIn(file + "none", false, "#btt#", ""));
@@ -225,7 +225,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void W5_PreviewDocument_and_Feedback()
+        public void PreviewDocument_and_Feedback()
         {
             string file = NewDoc("Hello.");
             W.PreviewDocument(file);

@@ -41,7 +41,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S1_DB_table_finds_updates_and_deletes()
+        public void DB_table_finds_updates_and_deletes()
         {
             DB X = new DB();
             List<DB> L = Table();
@@ -67,7 +67,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S1_DB_update_rules_and_parent_child_deletes()
+        public void DB_update_rules_and_parent_child_deletes()
         {
             DB X = new DB();
             List<DB> L = Table();
@@ -102,7 +102,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S1_child_deletes_leave_a_same_keyed_record_of_another_parent()
+        public void child_deletes_leave_a_same_keyed_record_of_another_parent()
         {
             DB X = new DB();
             Func<List<DB>> Two = () => new List<DB> { new DB(2, 20, 0, 1, 11, null), new DB(1, 10, 0, -1, -1, null), new DB(2, 20, 0, 1, 10, null) };
@@ -118,7 +118,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S1_FindFirstLastPos_falls_back_to_the_next_range_then_the_last_record()
+        public void FindFirstLastPos_falls_back_to_the_next_range_then_the_last_record()
         {
             DB X = new DB();
             List<DB> L = new List<DB> { new DB(0, 10, 19, 0, 0, null), new DB(0, 20, 29, 0, 0, null) };
@@ -131,7 +131,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S2_dictionary_and_range_lookups()
+        public void dictionary_and_range_lookups()
         {
             S Str = new S();
             List<DB_Dic> D = new List<DB_Dic> { new DB_Dic(9, false, "c"), new DB_Dic(2, false, "a"), new DB_Dic(5, false, "b") };
@@ -153,7 +153,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S3_helpers_find_split_join_and_serialize()
+        public void helpers_find_split_join_and_serialize()
         {
             S Str = new S();
             Assert.Equal(0, Str.NTW_Find(new List<string> { "word,", "x" }, "word."));
@@ -165,14 +165,14 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S3_SerStrToListInt32_refuses_other_types()
+        public void SerStrToListInt32_refuses_other_types()
         {
             S Str = new S();
             Assert.Throws<SerializationException>(() => Str.SerStrToListInt32(Str.SerObjToStr(new Hashtable { { 1, 2 } })));
         }
 
         [Fact]
-        public void S4_settings_KeyConf_DBConf_and_DBMain()
+        public void settings_KeyConf_DBConf_and_DBMain()
         {
             KeyConf K = new KeyConf();
             List<KeyConf> L = new List<KeyConf>();
@@ -206,7 +206,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S4_settings_rules_for_empty_names_blank_lines_and_missing_files()
+        public void settings_rules_for_empty_names_blank_lines_and_missing_files()
         {
             KeyConf K = new KeyConf();
             List<KeyConf> L = K.Add("", new List<string> { "x" }, new List<KeyConf>());
@@ -224,7 +224,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S5_DB_DICSENT_key_ranges()
+        public void DB_DICSENT_key_ranges()
         {
             DB_DICSENT D = new DB_DICSENT();
             List<DB_DICSENT> L = new List<DB_DICSENT>();
@@ -243,7 +243,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S5_DB_DICSENT_Update_finds_the_range_by_the_given_type()
+        public void DB_DICSENT_Update_finds_the_range_by_the_given_type()
         {
             DB_DICSENT D = new DB_DICSENT();
             List<DB_DICSENT> list = new List<DB_DICSENT>();
@@ -257,7 +257,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S5_DB_DICSENT_fallbacks_sub_array_positions_and_update_rules()
+        public void DB_DICSENT_fallbacks_sub_array_positions_and_update_rules()
         {
             DB_DICSENT D = new DB_DICSENT();
             List<DB_DICSENT> L = D.Add(1, 0, 9, "a", "", new List<DB_DICSENT>());
@@ -283,7 +283,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S6_sentences_and_paragraphs()
+        public void sentences_and_paragraphs()
         {
             Trans_Doc T = new Trans_Doc();
             List<Trans_Doc> L = new List<Trans_Doc>();
@@ -314,7 +314,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S6_FindSourceAndTarget_types_and_empty_text_defaults()
+        public void FindSourceAndTarget_types_and_empty_text_defaults()
         {
             Trans_Doc T = new Trans_Doc();
             List<Trans_Doc> L = T.Add(0, 1, 0, "Hello", "", "Hallo", new List<Trans_Doc>());
@@ -332,7 +332,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S7_language_pairs()
+        public void language_pairs()
         {
             DB_LP X = new DB_LP();
             List<DB_LP> L = new List<DB_LP>();
@@ -355,7 +355,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S7_language_pair_partial_update_and_bad_keys()
+        public void language_pair_partial_update_and_bad_keys()
         {
             DB_LP X = new DB_LP();
             List<DB_LP> L = X.Add(1, "EN-DE", "e", 0.12m, 2, 7, new List<DB_LP>());
@@ -370,7 +370,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S8_customers()
+        public void customers()
         {
             DB_Comp X = new DB_Comp();
             List<DB_Comp> L = new List<DB_Comp>();
@@ -395,7 +395,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S8_customer_rules_existing_keys_bad_keys_and_full_update()
+        public void customer_rules_existing_keys_bad_keys_and_full_update()
         {
             DB_Comp X = new DB_Comp();
             List<DB_Comp> L = X.Add(1, "Acme", "url", "Ann", 30, "", "", "", new List<DB_Comp>());
@@ -414,7 +414,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S9_documents()
+        public void documents()
         {
             DB_Doc X = new DB_Doc();
             List<DB_Doc> L = new List<DB_Doc>();
@@ -448,7 +448,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S9_document_rules_bad_keys_partial_update_and_defaults()
+        public void document_rules_bad_keys_partial_update_and_defaults()
         {
             DB_Doc X = new DB_Doc();
             List<DB_Doc> L = new List<DB_Doc>();
@@ -474,7 +474,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S10_projects()
+        public void projects()
         {
             DB_Proj X = new DB_Proj();
             List<DB_Proj> L = new List<DB_Proj>();
@@ -500,7 +500,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S10_project_rules_bad_keys_full_update_and_defaults()
+        public void project_rules_bad_keys_full_update_and_defaults()
         {
             DB_Proj X = new DB_Proj();
             List<DB_Proj> L = new List<DB_Proj>();
@@ -516,7 +516,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void S11_display_rows()
+        public void display_rows()
         {
             DIS X = new DIS();
             List<DIS> rows = new List<DIS> { new DIS(0, "old", "", "", "", "", "") };

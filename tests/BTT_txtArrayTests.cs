@@ -10,7 +10,7 @@ namespace BTT.Tests
         BTT_txtArray.BTT_txtArray A = new BTT_txtArray.BTT_txtArray();
 
         [Fact]
-        public void A1_lists_split_pick_and_combine()
+        public void lists_split_pick_and_combine()
         {
             Regex r = new Regex(";");
             Assert.Equal(new[] { "a", "b" }, A.SepToList("a;b", ";", r, 0));
@@ -25,7 +25,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void A1_split_rules_field_positions_and_merge_rules()
+        public void split_rules_field_positions_and_merge_rules()
         {
             Regex r = new Regex(";");
             Assert.Equal(new[] { "abc" }, A.SepToList("abc", ";", r, 0));

@@ -13,7 +13,7 @@ namespace BTT.Tests
         static Regex rm = new Regex(M);
 
         [Fact]
-        public void R1_SepToList_splits_and_the_joins_rebuild_the_text()
+        public void SepToList_splits_and_the_joins_rebuild_the_text()
         {
             Assert.Equal(new[] { "a", "b" }, R.SepToList("a#galdavik#b", M, rm, 0));
             Assert.Equal(new[] { "a", "b" }, R.StrToArr("a;b", ";"));
@@ -22,7 +22,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R1_split_rules_for_missing_trailing_and_adjacent_separators()
+        public void split_rules_for_missing_trailing_and_adjacent_separators()
         {
             Regex r = new Regex(";");
             Assert.Equal(new[] { "abc" }, R.SepToList("abc", ";", r, 0));
@@ -34,7 +34,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R2_text_keys_normalize_before_hashing_and_read_leading_numbers()
+        public void text_keys_normalize_before_hashing_and_read_leading_numbers()
         {
             Regex r = new Regex(";");
             Assert.Equal("word", R.txt_Normalize("  Word\n", true));
@@ -54,7 +54,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R3_SortArray_orders_by_leading_number()
+        public void SortArray_orders_by_leading_number()
         {
             List<string> T = new List<string> { "3;c", "1;a", "2;b" };
             Assert.Same(T, R.SortArray(T, ";", 0));
@@ -62,7 +62,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R3_SortArray_keys_for_bad_numbers_hashes_and_lengths()
+        public void SortArray_keys_for_bad_numbers_hashes_and_lengths()
         {
             Assert.Equal(new[] { "x;z", "1;a", "2;b" }, R.SortArray(new List<string> { "2;b", "x;z", "1;a" }, ";", 0));
             Assert.Equal(new[] { "a#galdavik#2", "bb#galdavik#3", "ccc#galdavik#1" },
@@ -75,7 +75,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R4_record_lists_keep_only_entries_with_letters()
+        public void record_lists_keep_only_entries_with_letters()
         {
             List<string> T = new List<string> { "1#galdavik# abc #galdavik#x", "2#galdavik#123#galdavik#y", "3" };
             Assert.Equal(new[] { "1#galdavik#abc#galdavik#abc" }, R.Array_Normalize(T, 1, 2, true, true));
@@ -98,7 +98,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R5_pick_and_merge_fields()
+        public void pick_and_merge_fields()
         {
             Assert.Equal(3, R.text_MatchtxtRetPos("a.b.c", "\\.", 1));
             Assert.Equal(-1, R.text_MatchtxtRetPos("a.b.c", "\\.", 2));
@@ -118,14 +118,14 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R6_ExcludeControlText_removes_an_index_entry_field()
+        public void ExcludeControlText_removes_an_index_entry_field()
         {
             string field = (char)19 + "xe \"entry\"" + (char)21;
             Assert.Equal("Word rest", R.ExcludeControlText("Word" + field + " rest", 0, false));
         }
 
         [Fact]
-        public void R6_ExcludeControlText_leaves_broken_marks_and_other_types()
+        public void ExcludeControlText_leaves_broken_marks_and_other_types()
         {
             string broken = "Word" + (char)19 + "xe \"entry\" rest";
             Assert.Equal(broken, R.ExcludeControlText(broken, 0, false));
@@ -136,7 +136,7 @@ namespace BTT.Tests
         }
 
         [Fact]
-        public void R6_ExcludeControlText_finds_the_field_after_other_xe_and_quotes_and_at_the_end()
+        public void ExcludeControlText_finds_the_field_after_other_xe_and_quotes_and_at_the_end()
         {
             string field = (char)19 + "xe \"entry\"" + (char)21;
             Assert.Equal("Word", R.ExcludeControlText("Word" + field, 0, false));
