@@ -227,7 +227,6 @@ namespace RenraRex
         public List<string> SortArray(List<string> T, string sep, int type)
         {
             Regex r = new Regex(sep);
-            List<string> Sorted_T = new List<string>();       
             string[] test = new string[T.Count];
             int[] test1 = new int[T.Count];
             int t = 0;
@@ -363,8 +362,6 @@ namespace RenraRex
             List<BTT_struct.BTT_struct.Trans_Doc> res = new List<BTT_struct.BTT_struct.Trans_Doc>();
             BTT_struct.BTT_struct.Trans_Doc Y = new BTT_struct.BTT_struct.Trans_Doc();
             int i = 0;
-            List<string> t1 = new List<string>();
-            List<string> t3 = new List<string>();
             for (i = 0; i < T.Count; i++)
             {
                     if (Regex.Replace(T[i].Sent_org, @"(\d|\W)", "").Length > 0)
@@ -401,7 +398,6 @@ namespace RenraRex
         
         public List<BTT_struct.BTT_struct.Trans_Para> Array_NormalizeParagrapgh(List<BTT_struct.BTT_struct.Trans_Para> DBPara)
         {
-            BTT_struct.BTT_struct.Trans_Para P = new BTT_struct.BTT_struct.Trans_Para();
             int i = 0;
 
             for (i = 0; i < DBPara.Count; i++)
@@ -463,8 +459,8 @@ namespace RenraRex
         {
             bool OK = true;
             int currentIndex = -1;
-            int IDuStart = -1;
-            int InTxtpos = -1;
+            int fieldEnd = -1;
+            int charCode = -1;
             if (type == 0)
             {
                 // Each pass removes one field. The loop ends when a pass leaves the text
@@ -478,24 +474,24 @@ namespace RenraRex
                         currentIndex = text_MatchtxtRetPos(text, "(?<=\\x13)xe", 0); //store pos so we could cut remove ControlSign
                         if (currentIndex >= 1)
                         {
-                            InTxtpos = Convert.ToChar(text.Substring(currentIndex - 1, 1));
-                            if (InTxtpos == 19)
+                            charCode = Convert.ToChar(text.Substring(currentIndex - 1, 1));
+                            if (charCode == 19)
                             {
                                 currentIndex = currentIndex - 1;
 
                                 // The quote index is counted from the field's start; with no second
                                 // quote it falls on the code-19 character, which fails the check.
-                                IDuStart = currentIndex + text_MatchtxtRetPos(text.Substring(currentIndex), "\"", 1); //so we store pos in this length will Control Sign End to be removed
-                                if (IDuStart + 2 <= text.Length)
+                                fieldEnd = currentIndex + text_MatchtxtRetPos(text.Substring(currentIndex), "\"", 1); //so we store pos in this length will Control Sign End to be removed
+                                if (fieldEnd + 2 <= text.Length)
                                 {
-                                    InTxtpos = Convert.ToChar(text.Substring(IDuStart + 1, 1));
-                                    if (InTxtpos == 21)
+                                    charCode = Convert.ToChar(text.Substring(fieldEnd + 1, 1));
+                                    if (charCode == 21)
                                     {
                                         // Adding 2 takes the cut past the closing quote and the
                                         // end character, so the removed span runs from the code-19
                                         // character through the code-21 character.
-                                        IDuStart = IDuStart + 2;
-                                        string cutStr = text.Substring(currentIndex, IDuStart - currentIndex);
+                                        fieldEnd = fieldEnd + 2;
+                                        string cutStr = text.Substring(currentIndex, fieldEnd - currentIndex);
                                         if (!OnlyHiddentxt)
                                         {
                                             // Replace removes every identical copy of the field,
@@ -535,15 +531,15 @@ namespace RenraRex
         {
             string[] T;
             Regex r1 = new Regex(sep);
-            List<string> r = new List<string>();
-            r = SepToList(txt, sep, r1, 0);
-            T = new string[r.Count];
-            for (int ic = 0; ic < r.Count; ic++)
+            List<string> parts = new List<string>();
+            parts = SepToList(txt, sep, r1, 0);
+            T = new string[parts.Count];
+            for (int ic = 0; ic < parts.Count; ic++)
             {
-                T[ic] = r[ic];
+                T[ic] = parts[ic];
             }
             r1 = null;
-            r = null;
+            parts = null;
             return T;
 
         }
