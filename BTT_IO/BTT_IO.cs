@@ -238,10 +238,10 @@ namespace BTT_IO
 
 		public System.IO.MemoryStream ConStrToMemStr(string input)
 		{
-			Byte[] ms;
-			ms = Convert.FromBase64String(input);
-			System.IO.MemoryStream tms = new System.IO.MemoryStream(ms);
-			return tms;
+			Byte[] bytes;
+			bytes = Convert.FromBase64String(input);
+			System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes);
+			return ms;
 		}
 		//------------------------------------
 		//------------------------------------
@@ -460,9 +460,9 @@ namespace BTT_IO
 		public bool Dir_Copy(string fromDir, string toDir)
 		{
 			bool succes = true;
-			System.IO.DirectoryInfo aa = new DirectoryInfo(fromDir);
-			System.IO.DirectoryInfo bb = new DirectoryInfo(toDir);
-			succes = CopyDirectory(aa, bb, succes);
+			System.IO.DirectoryInfo source = new DirectoryInfo(fromDir);
+			System.IO.DirectoryInfo destination = new DirectoryInfo(toDir);
+			succes = CopyDirectory(source, destination, succes);
 			return succes;
 		}
 
@@ -515,7 +515,7 @@ namespace BTT_IO
 				FileInfo[] files = P.GetFiles(Searchfor);
 				foreach (FileInfo file2 in files)
 				{
-					arr.Add(file2.Name.ToString());
+					arr.Add(file2.Name);
 				}
 			}
 			return arr;
@@ -544,11 +544,10 @@ namespace BTT_IO
 			int k = 0;
 			int nr = 0;
 
-			DirectoryInfo d = new DirectoryInfo(Dir);
 			string[] dirs = System.IO.Directory.GetDirectories(Dir, Searchfor);
 			for (k = 0; k < dirs.Length; k++)
 			{
-				if (dirs.GetValue(k).ToString() != Dir + nr.ToString())
+				if (dirs[k] != Dir + nr.ToString())
 				{
 					if (!Dir_Exists(Dir + nr.ToString()))
 					{
@@ -589,12 +588,12 @@ namespace BTT_IO
 					why = false;
 				}
 			}
-			return why;;
+			return why;
 		}
 
 		public string Dir_Current()
 		{
-			return System.Environment.CurrentDirectory.ToString();
+			return System.Environment.CurrentDirectory;
 		}
 
 		public bool WriteToFile(string FILE_NAME, bool append, List<string> T)
@@ -625,14 +624,12 @@ namespace BTT_IO
 		{
 			//-----classes-------
 			BTT_txtArray.BTT_txtArray ar = new BTT_txtArray.BTT_txtArray();
-			BTT_struct.BTT_struct.DB_File DB = new BTT_struct.BTT_struct.DB_File();
 			BTT_struct.BTT_struct BTT_struct = new BTT_struct.BTT_struct();
 			List<String> Tr = new List<string>();
 			Regex regex = new Regex(MainSep);
 			Boolean file_exists = File_Exists(FILENAME);
 			int nr = 0;
 			List<BTT_struct.BTT_struct.DB_Dic> T1 = new List<BTT_struct.BTT_struct.DB_Dic>();
-			DB.OB1 = new List<BTT_struct.BTT_struct.DB_Dic>();
 			BTT_struct.BTT_struct.DB_Dic X = new BTT_struct.BTT_struct.DB_Dic();
 
 			int T_ind = 0;
@@ -817,9 +814,6 @@ namespace BTT_IO
 		}
 		public int Sent_to_word(string txt)
 		{
-			string temporar3 = string.Empty;
-			string temporar = string.Empty;
-			List<string> D_txt = new List<string>();
 			char[] Delimi = { ' ', '\t' };
 			int locx = 0;
 			string[] fields = txt.Split(Delimi, StringSplitOptions.RemoveEmptyEntries);
