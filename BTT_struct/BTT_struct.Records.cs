@@ -303,7 +303,6 @@ namespace BTT_struct
 
                 }
 
-                tmp = "";
                 tmp = Str.SerObjToStr(back);
                 back = null;
                 Str = null;
@@ -403,7 +402,7 @@ namespace BTT_struct
             public DBConf Desserialize(string tmp, string sepDB)
             {
                 BTT_struct Str = new BTT_struct();
-                DBConf resis = new DBConf();
+                DBConf back = new DBConf();
                 int di = 0;
                 string[] tmpcsv = new string[6];
 
@@ -421,11 +420,11 @@ namespace BTT_struct
                 try { di = Convert.ToInt16(tmpcsv[3]); }
                 catch { }
 
-                resis.A = tmpcsv[0]; resis.B = tmpcsv[1]; resis.C = tmpcsv[2]; resis.D = di; resis.E = tmpcsv[4]; resis.F = tmpcsv[5];
+                back.A = tmpcsv[0]; back.B = tmpcsv[1]; back.C = tmpcsv[2]; back.D = di; back.E = tmpcsv[4]; back.F = tmpcsv[5];
 
 
 
-                return resis;
+                return back;
             }
         }
         /// <summary>
@@ -703,7 +702,6 @@ namespace BTT_struct
                     if (tmpcsv[0].Length > 0) { back.Add(Str.ArrToString(tmpcsv, sepDB)); }
                 }
 
-                tmp = "";
                 tmp = Str.SerObjToStr(back);
                 back = null;
                 Str = null;
@@ -933,7 +931,6 @@ namespace BTT_struct
                     back.Add(Str.ArrToString(tmpcsv, sepDB));
                 }
 
-                tmp = "";
                 tmp = Str.SerObjToStr(back);
                 back = null;
                 Str = null;
@@ -1060,7 +1057,6 @@ namespace BTT_struct
                     back.Add(Str.ArrToString(tmpcsv, sepDB));
                 }
 
-                tmp = "";
                 tmp = Str.SerObjToStr(back);
                 back = null;
                 Str = null;
@@ -1277,7 +1273,6 @@ namespace BTT_struct
                     back.Add(Str.ArrToString(tmpcsv, sepDB));
                 }
 
-                tmp = "";
                 tmp = Str.SerObjToStr(back);
                 back = null;
                 Str = null;
