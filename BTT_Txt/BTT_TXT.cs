@@ -46,7 +46,6 @@ public class BTT_TXT
         /// </summary>
         public List<String> SepToList( String text,String sep ,Regex r ,int type)
         {
-            int sc = 0;
             //type 0 = by comand 
             //type 1 = ln_txt 
             //type 2= Trans
@@ -65,8 +64,7 @@ public class BTT_TXT
              while (mr.Success)
              {
 
-                 if (type == 1) { e = mr.Index ; }
-                 else {e = mr.Index ;}
+                 e = mr.Index;
                  
                  l = e - s;
                  
@@ -85,7 +83,7 @@ public class BTT_TXT
                  
                  // s must be set before the next match is read, because mr still holds this
                  // match.
-                 s = e + mr.Length; sc++;
+                 s = e + mr.Length;
                  mr = mr.NextMatch();
              }
              e = s;
@@ -236,7 +234,7 @@ public class BTT_TXT
         public DB_Doc ReadInTxtDoc(String FILENAME, String Dir)
         {
            BTT_IO.BTT_IO BTT_IO= new BTT_IO.BTT_IO();
-           RenraRex.RenraRex Array = new RenraRex.RenraRex();
+           RenraRex.RenraRex Arr = new RenraRex.RenraRex();
             Trans_Doc TransDoc = new Trans_Doc();
             List<Trans_Para> TPara = new List<Trans_Para>();
             Trans_Para TransPara = new Trans_Para();
@@ -261,7 +259,7 @@ public class BTT_TXT
 
                     List<String> DData = new List<string>();
                     String DPara_org = DDir + "Paraghraph_org.btt";
-                    String Zeichen_org = DDir + "T_Sent_org.btt";
+                    String DSent_org = DDir + "T_Sent_org.btt";
 
 
                     DData = BTT_IO.ReadFromFile(DDir + FN, 0, 0, 10, "");
@@ -280,14 +278,14 @@ public class BTT_TXT
                         try { DBDoc.DParaCC = System.Convert.ToInt32(TCCData[0]); } catch { }
                         try { DBDoc.DLineCC = System.Convert.ToInt32(TCCData[0]); } catch { }
                         try { DBDoc.DwordCC = System.Convert.ToInt32(TCCData[1]); } catch { }
-                        try { DBDoc.DCharWSpaceCC = 0; } catch { }
-                        try {DBDoc.DCharNoSpaceCC =0;} catch { }
+                        DBDoc.DCharWSpaceCC = 0;
+                        DBDoc.DCharNoSpaceCC = 0;
 
                        // The counts line is removed so it is not treated as a paragraph.
                        DData.RemoveAt(0);
                     }
                     
-                    TPara = Array.Array_NormalizeParagrapghtxt(DData);
+                    TPara = Arr.Array_NormalizeParagrapghtxt(DData);
                    
                     string Ser_TPara = TransPara.Serialize(TPara, DBsep);
                     BTT_IO.Ser_To_File(Ser_TPara, DPara_org);
@@ -305,12 +303,12 @@ public class BTT_TXT
                     // Sentences come from the normalized paragraphs, so Para_Nr refers to the
                     // normalized list.
                     TSentDoc = Paraghraph_ToSentMain(TPara); 
-                    TSentDoc =Array.Array_NormalizeDB(TSentDoc,true);
+                    TSentDoc =Arr.Array_NormalizeDB(TSentDoc,true);
 
                     Ser_TPara = TransDoc.Serialize(TSentDoc, DBsep);
 
                     Feedback(0, 100, 70);
-                    BTT_IO.Ser_To_File(Ser_TPara, Zeichen_org);
+                    BTT_IO.Ser_To_File(Ser_TPara, DSent_org);
 
                     Feedback(0, 100, 100);
 
