@@ -98,12 +98,11 @@ namespace BTT_txtArray {
       public string FindSubstrPos(string txt, int pos, string sep) {
          //вытащить подстроку с заданной позии pos
          //разделенную разделителем sep
-         string text = txt;
          string result = "";
          // sep is used both as a regex pattern and as a literal length, so regex metacharacters in
          // it change the matching.
          Regex rx = new Regex(sep);
-         Match m = rx.Match(text);
+         Match m = rx.Match(txt);
          int startIndex = 0;
          int pos1 = 0;
          int i = 0;
@@ -119,7 +118,7 @@ namespace BTT_txtArray {
             }
             i++;
          }
-         if (i == pos && pos1 < text.Length) {
+         if (i == pos && pos1 < txt.Length) {
             result = txt.Substring(startIndex);
          }
          return result;
