@@ -21,8 +21,6 @@ public class BTT_word
 {
 
     object Unknown = System.Type.Missing;
-    object Ofalse = false;
-    object OTrue = true;
     
     #region Lockings Feedback Backgrounwork
     private static System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
@@ -92,7 +90,6 @@ public class BTT_word
         // start of Source text
         int lastIndex = 0;
         int res = 0; int tablen = 0;
-        int cc = 0;
         Match m = r.Match(text);
         while (m.Success)
         {
@@ -109,7 +106,7 @@ public class BTT_word
             if (type == 4)
             { try { outlist.Add(text.Substring(lastIndex, tablen)); } catch { } }
             // The next piece starts after the whole match.
-            lastIndex = res + m.Length; cc = cc + 1;
+            lastIndex = res + m.Length;
             m = m.NextMatch();
         }
         res = lastIndex;
@@ -226,8 +223,8 @@ public class BTT_word
     {
 
         object FileName = FILE_NAME;
-        object ReadOnly2 = ReadOnly as object;
-        object AddtoRecentFiles2 = false as object;
+        object ReadOnly2 = ReadOnly;
+        object AddtoRecentFiles2 = false;
         oWord.Visible = Visible;
         bool ok = true;
         try
@@ -369,11 +366,11 @@ public class BTT_word
             WordFind = WordFind.Substring(0, 250);
         }
         int ft = 0;
-        object Replace2 = Replace as object;
-        object WordFind2 = WordFind as object;
-        object ofalse = false as object;
-        object otrue = true as object;
-        object owrap = 2 as object;
+        object Replace2 = Replace;
+        object WordFind2 = WordFind;
+        object ofalse = false;
+        object otrue = true;
+        object oReplaceAll = 2;
 
         range.Find.ClearFormatting();
         oWord.Selection.Find.ClearFormatting();
@@ -401,7 +398,7 @@ public class BTT_word
                     , ref Unknown // Wrap searching            
                     , ref ofalse // Format
                     , ref Replace2 //Replace 
-                    , ref owrap // ReplaceAll 
+                    , ref oReplaceAll // ReplaceAll 
                     , ref ofalse// MatchKashida
                     , ref ofalse// MatchDiacritics
                     , ref ofalse// MatchAlefHamza
@@ -488,7 +485,7 @@ public class BTT_word
         Para.Add(-1, "", para_org, DBPara);
         if (DocParaNr == 1)
         {
-            DBPara = Para.Add(1, "", oDoc.Paragraphs.Item(1).Range.Text.ToString(), DBPara);
+            DBPara = Para.Add(1, "", oDoc.Paragraphs.Item(1).Range.Text, DBPara);
         }
         else
         {
@@ -545,7 +542,6 @@ public class BTT_word
     public List<Trans_Para> WordDoc_ReadIn(string FILENAME, bool hiddentxt, string sep, string Dir)
     {
         List<Trans_Para> DBPara = new List<Trans_Para>();
-        Trans_Para Para = new Trans_Para();
         DBPara = Doc_GetALLParag(FILENAME, hiddentxt, sep, Dir);
         return DBPara;
     }
@@ -746,11 +742,11 @@ public class BTT_word
         // the window Selection, which Doc_Update selects from the paragraph first. It matches
         // whole words, ignores case and replaces every occurrence.
         bool outok = false;
-        object Replace2 = txt_rep as object;
-        object WordFind2 = txt_org as object;
-        object ofalse = false as object;
-        object otrue = true as object;
-        object owrap = 2 as object;
+        object Replace2 = txt_rep;
+        object WordFind2 = txt_org;
+        object ofalse = false;
+        object otrue = true;
+        object oReplaceAll = 2;
         range.Find.ClearFormatting();
         doc.ActiveWindow.Selection.Find.ClearFormatting();
         try
@@ -771,7 +767,7 @@ public class BTT_word
                     , ref Unknown // Wrap searching            
                     , ref ofalse // Format
                     , ref Replace2 //Replace 
-                    , ref owrap // ReplaceAll 
+                    , ref oReplaceAll // ReplaceAll 
                     , ref ofalse// MatchKashida
                     , ref ofalse// MatchDiacritics
                     , ref ofalse// MatchAlefHamza
@@ -796,8 +792,8 @@ public class BTT_word
         //copy to preview
         string FILENAME2 = IO.FILEDIR_Path(FILENAME, true) + IO.File_GetName(FILENAME, false)
                 + "_preview.doc";
-        int aa = IO.FILE_CopyMove(FILENAME, FILENAME2, true, false);
-        if (aa == 0)
+        int CopyF_Ok = IO.FILE_CopyMove(FILENAME, FILENAME2, true, false);
+        if (CopyF_Ok == 0)
         {
             Word._Application oWord
                    = new Word.ApplicationClass();
@@ -839,17 +835,17 @@ public class BTT_word
         RenraRex.RenraRex Arr = new RenraRex.RenraRex();
         string orgshortN = IO.File_GetName(FILENAME, true);
         string Dir2 = IO.Dir_NextFree(Dir, "*.*");
-        bool e = IO.Dir_Create(Dir, Dir2);
-        if (e)
+        bool DirCreated = IO.Dir_Create(Dir, Dir2);
+        if (DirCreated)
         {
             Dir2 = Dir + Dir2;
             string PFile = Dir2 + @"Paraghraph_org.btt";
             string TFile = Dir2 + @"T_Sent_org.btt";
-            int aa = IO.FILE_CopyMove(FILENAME, Dir2 + orgshortN, true, false);
-            if (aa == 0)
+            int CopyF_Ok = IO.FILE_CopyMove(FILENAME, Dir2 + orgshortN, true, false);
+            if (CopyF_Ok == 0)
             {
                 DBPara = WordDoc_ReadIn(Dir2 + orgshortN, hiddtxt, Mainsep, Dir2);
-                if (e)
+                if (DirCreated)
                 {
                     DBPara = Arr.Array_NormalizeParagrapgh(DBPara);
                     // Statistics are taken only if the first entry is still the -1 header after
@@ -874,10 +870,10 @@ public class BTT_word
                         DBPara.RemoveAt(0);
                     }
 
-                    string xx = Para.Serialize(DBPara,DBsep);
+                    string xSerialized = Para.Serialize(DBPara,DBsep);
                     if (!cancel)
                     {
-                        IO.Ser_To_File(xx, PFile);
+                        IO.Ser_To_File(xSerialized, PFile);
                         //make object for data
                         string DocKey = Dir2 + IO.File_GetName(FILENAME, true);
                         // GetHashCode of a string is not stable across processes or runtimes, so
@@ -890,13 +886,13 @@ public class BTT_word
                         //save doc data
                         DB = Paraghraph_ToSentMain(DBPara);
                         DB = Arr.Array_NormalizeDB(DB,true); // filter empty and none chars and trim chars
-                        xx = Item.Serialize(DB,DBsep);
-                        IO.Ser_To_File(xx, TFile);
+                        xSerialized = Item.Serialize(DB,DBsep);
+                        IO.Ser_To_File(xSerialized, TFile);
                     }
                 }
             }
         }
-        if (!e)
+        if (!DirCreated)
         {
             Item_DB.DDir = "";
         }
@@ -999,14 +995,14 @@ public class BTT_word
             Lock_Index_Para();
             if (TDocQueue.Count > 0)
             {
-                string ttr = TDocQueue[0];
+                string headKey = TDocQueue[0];
                 // TDocQueue keeps the order in which entries were added, because the SortedList
                 // sorts by key. The head is dropped even when its key has no entry, so an orphaned
                 // key gives "" once and no longer blocks the queue.
-                if (SL_DocQueue.ContainsKey(ttr))
+                if (SL_DocQueue.ContainsKey(headKey))
                 {
-                    r = SL_DocQueue[ttr].ToString();
-                    SL_DocQueue.Remove(ttr);
+                    r = SL_DocQueue[headKey].ToString();
+                    SL_DocQueue.Remove(headKey);
                 }
                 TDocQueue.RemoveAt(0);
             }
@@ -1059,7 +1055,7 @@ public class BTT_word
         Word.Document oDoc
             = BTT_WORD.Doc_Open(oWord, FILENAME, false, false);
         WordISRun = true;
-        string xTest_Get = "";
+        string xFromQueue = "";
         string xToMain = "";
         if (oDoc != null)
         {
@@ -1078,12 +1074,12 @@ public class BTT_word
 
                 if (docontb)
                 {
-                    xTest_Get = BTT_WORD.UpdateAndRelease(5, "", "");
-                    if (xTest_Get.Length > 0)
+                    xFromQueue = BTT_WORD.UpdateAndRelease(5, "", "");
+                    if (xFromQueue.Length > 0)
                     {
                         try
                         {
-                            xToMain = BTT_WORD.Doc_Update(oDoc, xTest_Get, true);
+                            xToMain = BTT_WORD.Doc_Update(oDoc, xFromQueue, true);
                         }
                         catch { xToMain = ""; }
                         if (xToMain.Length > 0)
@@ -1149,20 +1145,18 @@ public class BTT_word
             Word.Document oDoc
                 = Doc_Open(oWord, FILENAME, false, false);
             WordISRun = true;
-            string xTest_Get = "";
+            string xFromQueue = "";
             string xToMain = "";
-            int ErrCC = 0;
-            int QCC = TDocQueue.Count;
             // The loop ends when TDocQueue is empty; each pass pops its head. A document Word
             // could not open keeps its queue, which is saved again below.
             while (oDoc != null && TDocQueue.Count > 0)
             {
-                xTest_Get = UpdateAndRelease(5, "", "");
-                if (xTest_Get.Length > 0)
+                xFromQueue = UpdateAndRelease(5, "", "");
+                if (xFromQueue.Length > 0)
                 {
                     try
                     {
-                        xToMain = Doc_Update(oDoc, xTest_Get, true);
+                        xToMain = Doc_Update(oDoc, xFromQueue, true);
                     }
                     catch { xToMain = ""; }
                     if (xToMain.Length > 0)
@@ -1172,7 +1166,6 @@ public class BTT_word
                         Release_Index();
                     }
                 }
-                ErrCC++;
             }
 
             SaveQueueDoc(FILENAME);
