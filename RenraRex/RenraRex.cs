@@ -474,37 +474,33 @@ namespace RenraRex
                         currentIndex = text_MatchtxtRetPos(text, "(?<=\\x13)xe", 0); //store pos so we could cut remove ControlSign
                         if (currentIndex >= 1)
                         {
-                            charCode = Convert.ToChar(text.Substring(currentIndex - 1, 1));
-                            if (charCode == 19)
-                            {
-                                currentIndex = currentIndex - 1;
+                            currentIndex = currentIndex - 1;
 
-                                // The quote index is counted from the field's start; with no second
-                                // quote it falls on the code-19 character, which fails the check.
-                                fieldEnd = currentIndex + text_MatchtxtRetPos(text.Substring(currentIndex), "\"", 1); //so we store pos in this length will Control Sign End to be removed
-                                if (fieldEnd + 2 <= text.Length)
+                            // The quote index is counted from the field's start; with no second
+                            // quote it falls on the code-19 character, which fails the check.
+                            fieldEnd = currentIndex + text_MatchtxtRetPos(text.Substring(currentIndex), "\"", 1); //so we store pos in this length will Control Sign End to be removed
+                            if (fieldEnd + 2 <= text.Length)
+                            {
+                                charCode = Convert.ToChar(text.Substring(fieldEnd + 1, 1));
+                                if (charCode == 21)
                                 {
-                                    charCode = Convert.ToChar(text.Substring(fieldEnd + 1, 1));
-                                    if (charCode == 21)
+                                    // Adding 2 takes the cut past the closing quote and the
+                                    // end character, so the removed span runs from the code-19
+                                    // character through the code-21 character.
+                                    fieldEnd = fieldEnd + 2;
+                                    string cutStr = text.Substring(currentIndex, fieldEnd - currentIndex);
+                                    if (!OnlyHiddentxt)
                                     {
-                                        // Adding 2 takes the cut past the closing quote and the
-                                        // end character, so the removed span runs from the code-19
-                                        // character through the code-21 character.
-                                        fieldEnd = fieldEnd + 2;
-                                        string cutStr = text.Substring(currentIndex, fieldEnd - currentIndex);
-                                        if (!OnlyHiddentxt)
-                                        {
-                                            // Replace removes every identical copy of the field,
-                                            // not only the one that was found.
-                                            text = text.Replace(cutStr, "");
-                                        }
-                                        else
-                                        {
-                                            // In this mode the result is only the field body,
-                                            // without its first and last characters, and the loop
-                                            // then continues on that shorter string.
-                                            text = cutStr.Substring(1, cutStr.Length - 2);
-                                        }
+                                        // Replace removes every identical copy of the field,
+                                        // not only the one that was found.
+                                        text = text.Replace(cutStr, "");
+                                    }
+                                    else
+                                    {
+                                        // In this mode the result is only the field body,
+                                        // without its first and last characters, and the loop
+                                        // then continues on that shorter string.
+                                        text = cutStr.Substring(1, cutStr.Length - 2);
                                     }
                                 }
                             }
