@@ -1147,7 +1147,8 @@ namespace BTT_struct
                 {
                     if (Contype1 != -1)
                     {
-                        if (!back.Contains(tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString())) { back.Add(tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString()); }
+                        string nameValue = tmp[i].LPName + "&" + tmp[i].LPDec_value.ToString();
+                        if (!back.Contains(nameValue)) { back.Add(nameValue); }
                     }
                     else
                     {
